@@ -85,13 +85,20 @@ public static class Host {
 	}
 
 	static void Menu() {
+		var main = Make("main");
+		var play = Make("play");
+		main.AddComponent<SpriteRenderer>();
+		play.AddComponent<SpriteRenderer>();
+		var states = Make("GameMgr");
+		states.AddComponent<MenuMng>().MenuObjects = new[] { main, play };
+		states.AddComponent<GameMgr>();
 		var level = Make("LevelManager").AddComponent<LevelManager>();
-		level.TitleImage = Make("TitleImage", null, "CROWD SURFING BAND");
-		level.playButton = Make("playButton", null, "PLAY");
-		level.creditButton = Make("creditButton", null, "CREDITS");
-		level.ExitButton = Make("ExitButton", null, "EXIT");
-		level.creditText = Make("creditText", null, "A game by the band's developers");
-		level.closeCreditButton = Make("closeCreditButton", null, "CLOSE");
+		level.TitleImage = Make("TitleImage", main.transform, "CROWD SURFING BAND");
+		level.playButton = Make("playButton", main.transform, "PLAY");
+		level.creditButton = Make("creditButton", main.transform, "CREDITS");
+		level.ExitButton = Make("ExitButton", main.transform, "EXIT");
+		level.creditText = Make("creditText", main.transform, "A game by the band's developers");
+		level.closeCreditButton = Make("closeCreditButton", main.transform, "CLOSE");
 		Audio();
 	}
 

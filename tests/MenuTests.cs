@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -71,5 +73,20 @@ public class MenuTests {
 		Assert.Same(GameObject.Find("AudioMgr").GetComponent<AudioMgr>(), AudioMgr.instance);
 		GameOver();
 		Assert.True(RideWave.instance.score >= 40);
+	}
+
+	[Fact]
+	public void GameStatesShowTheirMenus() {
+		Play();
+		Assert.True(Shown("main") && Shown("playButton") && !Shown("play"));
+		Host.Command("click GameMgr toState play");
+		Assert.True(Shown("play") && !Shown("main") && !Shown("playButton"));
+		var output = new StringWriter();
+		Console.SetOut(output);
+		Host.Command("click GameMgr toState nowhere");
+		Assert.Contains("State name not valid", output.ToString());
+		Assert.True(Shown("play") && !Shown("main"));
+		Host.Command("click GameMgr toState main");
+		Assert.True(Shown("main") && Shown("playButton") && !Shown("play"));
 	}
 }

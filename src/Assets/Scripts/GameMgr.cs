@@ -12,6 +12,7 @@ public class GameMgr : MonoBehaviour {
 		menu = GetComponent<MenuMng>();
 		m_States = new Dictionary<string, FSMState<GameMgr>>{
 			{"main", new MainState()},
+			{"play", new PlayState()},
 		};
 
 		m_Fsm = new FiniteStateMachine<GameMgr>();
@@ -29,7 +30,7 @@ public class GameMgr : MonoBehaviour {
 	private class MainState : FSMState<GameMgr> {
 		
 		public override void enter(GameMgr entity) {
-			
+			entity.menu.ShowMenu("main");
 		}
 		
 		public override void exit(GameMgr entity) {
@@ -39,7 +40,7 @@ public class GameMgr : MonoBehaviour {
 	private class PlayState : FSMState<GameMgr> {
 		
 		public override void enter(GameMgr entity) {
-			
+			entity.menu.ShowMenu("play");
 		}
 		
 		public override void exit(GameMgr entity) {

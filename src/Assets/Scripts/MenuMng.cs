@@ -21,7 +21,7 @@ public class MenuMng : MonoBehaviour {
 		
 	}
 
-	void ShowMenu(string MenuName){
+	public void ShowMenu(string MenuName){
 		
 		if(currentMenu != null){
 			currentMenu.SetActive(false);
