@@ -42,7 +42,7 @@ public static class Engine {
 		Time.time += Time.deltaTime;
 		var live = Behaviours();
 		StartAll();
-		foreach(var b in live.Where(Runs)) {
+		foreach(var b in live.Where(b => b.started && Runs(b))) {
 			Call(b, "Update");
 		}
 		foreach(var c in coroutines.ToList()) {
