@@ -40,9 +40,8 @@ public static class Engine {
 		pressed = key;
 		Time.deltaTime = Time.timeScale / 60f;
 		Time.time += Time.deltaTime;
-		var live = Behaviours();
 		StartAll();
-		foreach(var b in live.Where(b => b.started && Runs(b))) {
+		foreach(var b in Behaviours().Where(b => b.started && Runs(b))) {
 			Call(b, "Update");
 		}
 		foreach(var c in coroutines.ToList()) {
