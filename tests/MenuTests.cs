@@ -42,6 +42,7 @@ public class MenuTests {
 		Host.Command("click LevelManager BackToMenuButton");
 		Assert.Equal(0, Engine.scene);
 		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(22000, LowPass());
 	}
 
 	static void GameOver() {
@@ -60,6 +61,7 @@ public class MenuTests {
 		GameOver();
 		Host.Command("click LevelManager GameOverButton");
 		Assert.Equal(0, Engine.scene);
+		Assert.Equal(22000, LowPass());
 		Host.Command("click LevelManager NewGameButton 1");
 		GameOver();
 		Host.Command("click LevelManager ContinueButton2");

@@ -109,6 +109,7 @@ public class LevelManager : MonoBehaviour {
 		SceneManager.LoadScene(0);
 
 		Time.timeScale = 1f;
+		AudioMgr.instance.onGame();
 	}
 
 	//Funzioni per i pulsanti di game over
@@ -131,7 +132,7 @@ public class LevelManager : MonoBehaviour {
 
 		Time.timeScale = 1f;
 
-		AudioMgr.instance.onPause();
+		AudioMgr.instance.onGame();
 	}
 
 	public void ContinueButton2(){
