@@ -116,7 +116,7 @@ public class FanWave : MonoBehaviour {
 
 		GameObject nextGo = Instantiate(fanVariations[getArandomNum()], 
 		                                new Vector3(fanOffsetX * currIndex,
-		            getSinY(Mathf.Deg2Rad * (currIndex * 30 % 360)), 0), Quaternion.identity) as GameObject;
+		            getSinY(Mathf.Deg2Rad * (currIndex * 30 % 360)), 0), Quaternion.identity);
 
 		nextGo.transform.position += initOffset;
 		nextGo.transform.SetParent(this.transform);

@@ -58,7 +58,7 @@ public class RandomGen : MonoBehaviour {
 		needSpawn = false;
 		Vector3 position = new Vector3(band.transform.position.x + xOffset, Random.Range(rangeY[0], rangeY[1]), 0);
 
-		GameObject go = Instantiate(prefab[Random.Range(0, prefab.Length)], position, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(prefab[Random.Range(0, prefab.Length)], position, Quaternion.identity);
 		go.transform.SetParent(this.transform);
 
 		prefabs.Add(go);
@@ -71,7 +71,7 @@ public class RandomGen : MonoBehaviour {
 		needSpawn = false;
 		Vector3 position = new Vector3(band.transform.position.x + xOffset + Random.Range(15f, 20f), Random.Range(rangeY[0], rangeY[1]), 0);
 		
-		GameObject go = Instantiate(prefab[Random.Range(0, prefab.Length)], position, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(prefab[Random.Range(0, prefab.Length)], position, Quaternion.identity);
 		go.transform.SetParent(this.transform);
 		go.GetComponent<Rigidbody2D>().gravityScale = 0;
 		prefabs.Add(go);
