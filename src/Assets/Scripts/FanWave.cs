@@ -32,15 +32,15 @@ public class FanWave : MonoBehaviour {
 	
 	int findNearest(Vector3 position)
 	{
-		float closestDistanceSqr = Mathf.Infinity;
+		float closestDistance = Mathf.Infinity;
 		int minIndex = 0;
 		for(var i = 0 ; i < fanPool.Count;i++)
 		{
-			float dSqrToTarget = Vector3.Distance(fanPool[i].transform.position, position);
+			float distanceToTarget = Vector3.Distance(fanPool[i].transform.position, position);
 			
-			if(dSqrToTarget < closestDistanceSqr)
+			if(distanceToTarget < closestDistance)
 			{
-				closestDistanceSqr = dSqrToTarget;
+				closestDistance = distanceToTarget;
 				minIndex = i;
 			}
 		}
