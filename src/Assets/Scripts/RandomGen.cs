@@ -11,7 +11,7 @@ public class RandomGen : MonoBehaviour {
 	public float xOffset;
 	public float force;
 
-	List<GameObject> prefabs;
+	List<GameObject> spawned;
 	float contatore;
 	GameObject band;
 	bool needSpawn;
@@ -19,7 +19,7 @@ public class RandomGen : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		prefabs = new List<GameObject>();
+		spawned = new List<GameObject>();
 		band = GameObject.Find("Band");
 		needSpawn = true;
 
@@ -61,7 +61,7 @@ public class RandomGen : MonoBehaviour {
 		GameObject go = Instantiate(prefab[Random.Range(0, prefab.Length)], position, Quaternion.identity);
 		go.transform.SetParent(this.transform);
 
-		prefabs.Add(go);
+		spawned.Add(go);
 		go.GetComponent<Rigidbody2D>().AddForce(Vector2.up * Random.Range(force - 0.5f, force + 0.5f), ForceMode2D.Impulse);
 
 	}
@@ -74,7 +74,7 @@ public class RandomGen : MonoBehaviour {
 		GameObject go = Instantiate(prefab[Random.Range(0, prefab.Length)], position, Quaternion.identity);
 		go.transform.SetParent(this.transform);
 		go.GetComponent<Rigidbody2D>().gravityScale = 0;
-		prefabs.Add(go);
+		spawned.Add(go);
 	}
 
 

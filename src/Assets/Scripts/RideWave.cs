@@ -96,7 +96,7 @@ public class RideWave : MonoBehaviour {
 			
 		}
 		
-		float v1 = Mathf.Sin(Time.time * speed);
+		float waveSin = Mathf.Sin(Time.time * speed);
 		
 		yOffset -=  Mathf.Pow(Time.deltaTime, 0.6f);
 		yOffset = Mathf.Clamp(yOffset, 0, 100);
@@ -105,12 +105,12 @@ public class RideWave : MonoBehaviour {
 		transform.position = Vector3.Lerp(transform.position, 
 		                                  new Vector3(
 			Time.time * fanOffsetX * 1.9f*speed,
-			v1 * amplitude + yOffset,
+			waveSin * amplitude + yOffset,
 			0),
 		                                  1)
 		                                  	+ initOffset;
 		this.transform.rotation = Quaternion.Lerp(transform.rotation,
-			Quaternion.Euler(0, 0, (1-Mathf.Abs(v1))*50), 0.1f);
+			Quaternion.Euler(0, 0, (1-Mathf.Abs(waveSin))*50), 0.1f);
 	}
 	
 	IEnumerator jump()
